@@ -1,0 +1,7 @@
+namespace Telverel.Activate.Service.AMS360.Models.EMS
+{
+    public class ActivityResponseModel
+    {
+        public System.Guid ActivityId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telverel.Activate.Service.AMS360.Models.EMS
+{
+    public class EmployeeListModel
+    {
+        public System.Collections.Generic.List<EmployeeModel> EmployeeList { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telverel.Activate.Service.AMS360.Models.EMS
+{
+    public class SuspenseResponseModel
+    {
+        public System.Guid SuspenseId { get; set; }
+    }
+}

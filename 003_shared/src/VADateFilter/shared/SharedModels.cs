@@ -1,0 +1,7 @@
+namespace SharedModels
+{
+    public class ActivityUrl
+    {
+        public string AgencyActivityUrl { get; set; }
+    }
+}

@@ -916,7 +916,7 @@ namespace Telverel.Activate
                  {
                      Thread.Sleep(100);
                  }
-                 while (this.m_AgencyService.CurrentDataLoadState != DataLoadState.LoadComplete);
+                 while (this.m_AgencyService.CurrentDataLoadState != DataLoadState.Loaded);
              }).ContinueWith((Task value) =>
              {
                  this.Invoke(new Action(InitializeRegionData));

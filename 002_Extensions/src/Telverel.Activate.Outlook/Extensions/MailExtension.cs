@@ -311,10 +311,10 @@ namespace Telverel.Activate.Extensions
         {
             if (item.ReceivedByName != null)
             {
-                return MailDirection.Incoming;
+                return MailDirection.Inbound;
             }
 
-            return MailDirection.Outgoing;
+            return MailDirection.Outbound;
         }
 
         public static MailMessage ToMailMessage(this MailItem item, bool includeAttachments = false)
@@ -325,7 +325,7 @@ namespace Telverel.Activate.Extensions
                 Subject = item.Subject,
                 From = item.GetSenderEmailAddress(),
                 Body = item.Body,
-                Direction = (item.ReceivedByName == null) ? MailDirection.Outgoing : MailDirection.Incoming,
+                Direction = (item.ReceivedByName == null) ? MailDirection.Outbound : MailDirection.Inbound,
             };
             mailMessage.Properties = new Properties
             {
@@ -333,7 +333,7 @@ namespace Telverel.Activate.Extensions
                 PolicyId = item.GetPolicyId(),
                 ActivityId = item.GetActivityId()
             };
-            if (mailMessage.Direction == MailDirection.Outgoing)
+            if (mailMessage.Direction == MailDirection.Outbound)
             {
                 foreach (Recipient recipient in item.Recipients)
                 {

@@ -111,6 +111,9 @@ namespace Telverel.Activate.SharedModels
         Employee,
         Company,
         Vendor,
+        Policy,
+        Claim,
+        Aggregate,
     }
 
     namespace Email

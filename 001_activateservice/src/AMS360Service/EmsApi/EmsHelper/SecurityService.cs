@@ -253,7 +253,7 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
             credential.Load();
             try
             {
-                if (credential.LoginType == LoginType.User)
+                if (credential.LoginType == LoginType.Sso)
                 {
                     return IsTokenExpired(credential.Password) ? false : true;
                 }

@@ -344,7 +344,7 @@ namespace Telverel.Activate.Service.AMS360
         {
             foreach (CustomerContactModel contactEntity in customerContactsList)
             {
-                if (contactEntity.ContactType != ContactTypeEnum.Customer)
+                if (contactEntity.ContactType != CustomerContactModel.EntityType.Customer)
                 {
                     if (!string.IsNullOrEmpty(contactEntity.EMail1) || !string.IsNullOrEmpty(contactEntity.EMail2))
                     {

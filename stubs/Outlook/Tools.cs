@@ -109,3 +109,27 @@ namespace Microsoft.Office.Tools.Outlook
         }
     }
 }
+
+namespace Microsoft.Office.Tools.Outlook
+{
+    /// <summary>
+    /// The base of an add-in's ThisAddIn class: the host creates it with its factory and application,
+    /// then raises Startup.
+    /// </summary>
+    public class OutlookAddInBase
+    {
+        public OutlookAddInBase(Factory factory, OutlookInterop.Application application)
+        {
+            Application = application;
+        }
+
+        public event EventHandler Startup;
+
+        public OutlookInterop.Application Application { get; }
+
+        public void RaiseStartup()
+        {
+            Startup?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

@@ -875,6 +875,8 @@ namespace Telverel.Activate
 
         private void TelverelFormRegion_ClientSizeChanged(object sender, EventArgs e)
         {
+            //The table has no columns yet while the region is scaled as it is built
+            if (tblGeneral.GetColumnWidths().Length == 0) return;
             int minWidth = tblGeneral.GetColumnWidths()[0];
             bool showScrollBar = minWidth < grpCreateActivity.MinimumSize.Width;
             this.ActivityScrollbar.Visible = showScrollBar;

@@ -62,11 +62,9 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class UserProperties : IEnumerable
+    public class UserProperties
     {
         private readonly List<UserProperty> m_Properties = new List<UserProperty>();
-
-        public int Count => m_Properties.Count;
 
         public UserProperty Add(string Name, OlUserPropertyType Type)
         {
@@ -88,29 +86,21 @@ namespace Microsoft.Office.Interop.Outlook
             m_Properties.Add(property);
             return property;
         }
-
-        public IEnumerator GetEnumerator() => m_Properties.ToList().GetEnumerator();
     }
 
     public class Recipient
     {
-        public Recipient(string name, string address)
+        public Recipient(string address)
         {
-            Name = name;
-            Address = address;
             PropertyAccessor.SetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E", address);
         }
 
-        public string Name { get; }
-        public string Address { get; }
         public PropertyAccessor PropertyAccessor { get; } = new PropertyAccessor();
     }
 
     public class Recipients : IEnumerable
     {
         private readonly List<Recipient> m_Recipients = new List<Recipient>();
-
-        public int Count => m_Recipients.Count;
 
         internal void Reset(string to)
         {
@@ -120,10 +110,9 @@ namespace Microsoft.Office.Interop.Outlook
                 string entry = part.Trim();
                 int open = entry.IndexOf('<');
                 string address = open >= 0 ? entry.Substring(open + 1).TrimEnd('>', ' ') : entry;
-                string name = open > 0 ? entry.Substring(0, open).Trim().Trim('"') : address;
                 if (address.Length > 0)
                 {
-                    m_Recipients.Add(new Recipient(name, address));
+                    m_Recipients.Add(new Recipient(address));
                 }
             }
         }
@@ -138,8 +127,6 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class AddressEntry
     {
-        public string Name { get; set; }
-        public string Address { get; set; }
         public OlAddressEntryUserType AddressEntryUserType { get; set; }
         public ExchangeUser ExchangeUser { get; set; }
 
@@ -267,9 +254,7 @@ namespace Microsoft.Office.Interop.Outlook
         public string SenderEmailAddress { get; set; }
         public AddressEntry Sender { get; set; }
         public string ReceivedByName { get; set; }
-        public DateTime ReceivedTime { get; set; }
         public bool Sent { get; set; }
-        public bool Saved { get; private set; }
 
         public string To
         {
@@ -284,7 +269,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         public void Save()
         {
-            Saved = true;
         }
 
         public void SaveAs(string Path, OlSaveAsType Type)
@@ -303,19 +287,16 @@ namespace Microsoft.Office.Interop.Outlook
 
         internal void OnAttachmentAdd(Attachment attachment)
         {
-            Saved = false;
             AttachmentAdd?.Invoke(attachment);
         }
 
         internal void OnAttachmentRemove(Attachment attachment)
         {
-            Saved = false;
             AttachmentRemove?.Invoke(attachment);
         }
 
         private void OnPropertyChange(string name)
         {
-            Saved = false;
             PropertyChange?.Invoke(name);
         }
     }

@@ -18,13 +18,9 @@ namespace Microsoft.Office.Tools.Outlook
             : base(cancel)
         {
             OutlookItem = outlookItem;
-            FormRegionMode = formRegionMode;
-            FormRegionSize = formRegionSize;
         }
 
         public object OutlookItem { get; }
-        public OutlookInterop.OlFormRegionMode FormRegionMode { get; }
-        public OutlookInterop.OlFormRegionSize FormRegionSize { get; }
     }
 
     public class FormRegionManifest
@@ -95,7 +91,6 @@ namespace Microsoft.Office.Tools.Outlook
         public event EventHandler FormRegionClosed;
 
         public OutlookInterop.FormRegion OutlookFormRegion { get; }
-        public object OutlookItem => OutlookFormRegion.Item;
         public IFormRegionFactory Factory { get; set; }
 
         public void RaiseFormRegionShowing()

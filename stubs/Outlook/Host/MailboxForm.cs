@@ -64,7 +64,6 @@ namespace OutlookHost
                         break;
                     case "To": mail.To = value; break;
                     case "Subject": mail.Subject = value; break;
-                    case "Date": mail.ReceivedTime = DateTime.Parse(value); break;
                     case "Attachment": mail.Attachments.Add(Path.Combine(Path.GetDirectoryName(file), "attachments", value)); break;
                 }
             }

@@ -81,6 +81,27 @@ namespace Telverel.Activate.Tests
         }
 
         [Fact]
+        public void ClickingTheNameTextTurnsSearchOnAndTypingListsTheMatchingCustomers()
+        {
+            using (var harness = new RegionHarness(RegionHarness.Received("jane.doe@example.com", "Search")))
+            {
+                harness.WaitForActivityPanel();
+                var name = harness.Find<CustomCombobox>("cbCustName");
+                foreach (string handler in new[] { "OnMouseDown", "OnMouseUp" })
+                {
+                    typeof(CustomCombobox).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(name, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 5, 0) });
+                }
+                Assert.Equal("Search...", name.Text);
+
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(name, new object[] { new KeyPressEventArgs('a') });
+                name.Text = "a";
+                RegionHarness.Pump(() => name.Items.Count == 2);
+                Assert.Equal(new[] { "Acme Bakery LLC - Customer", "Jane Doe - Customer" }, name.Items.Cast<SharedModels.PersonEntity.Interface.IPersonEntity>().Select(p => p.DisplayValue));
+            }
+        }
+
+        [Fact]
         public void AVendorsMailHidesThePolicyFields()
         {
             using (var harness = new RegionHarness(RegionHarness.Received("pat@printshop.example.com", "Brochures")))

@@ -50,6 +50,8 @@ namespace OutlookHost
                 .Where(t => typeof(IFormRegionFactory).IsAssignableFrom(t) && t.GetCustomAttributes<FormRegionMessageClassAttribute>().Any(a => a.MessageClass == "IPM.Note"))
                 .Select(t => (IFormRegionFactory)Activator.CreateInstance(t))
                 .ToList();
+            //As Outlook does: an exception that an add-in's event handler leaves is shown; Ignore goes on, Abort quits
+            Application.ThreadException += (sender, e) => { if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit(); };
             Application.Run(new MailboxForm(application, factories, mailbox));
             return 0;
         }

@@ -7,6 +7,7 @@ namespace Telverel.Activate
     {
         public event EventHandler DelayedTextChanged;
         private Timer _timer = new Timer();
+        private bool _mouseClickPending;
 
         public CustomCombobox()
         {
@@ -25,6 +26,28 @@ namespace Telverel.Activate
             base.OnTextChanged(e);
             _timer.Stop();
             _timer.Start();
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            _mouseClickPending = true;
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            _mouseClickPending = false;
+            base.OnMouseClick(e);
+        }
+
+        //Mono raises no MouseClick for a combo box: raise it on MouseUp when none came since MouseDown
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            if (_mouseClickPending)
+            {
+                OnMouseClick(e);
+            }
+            base.OnMouseUp(e);
         }
 
         protected virtual void OnTextChangedDelayed()  

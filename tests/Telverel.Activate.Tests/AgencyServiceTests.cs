@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
 using CredentialManagement;
 using Microsoft.Office.Interop.Outlook;
+using Newtonsoft.Json.Linq;
 using Telverel.Activate.Extensions;
 using Telverel.Activate.Service.AMS360;
+using Telverel.Activate.Service.Interface;
 using Telverel.Activate.SharedModels;
 using Telverel.Activate.SharedModels.Email;
 using Xunit;
@@ -120,9 +123,26 @@ namespace Telverel.Activate.Tests
         public void CustomersAreFoundByNameWithTheirPhoneAndAddress()
         {
             Assert.Equal(new[] { "Jane Doe" }, m_Service.FindAllPeople("doe").Select(p => p.FullName));
-            m_Service.FindCustInfoByCustId(string.Empty);
-            EmsFixture.WaitUntil(() => !string.IsNullOrEmpty(m_Service.FindCustInfoByCustId(EmsFixture.JaneId)));
+            m_Service.LoadAdditionalCustomerInfos();
             Assert.Equal("(555)123-4567\n12 Main St\nSpringfield,IL 62701", m_Service.FindCustInfoByCustId(EmsFixture.JaneId));
+
+            //A customer that EMS lists twice
+            JObject data = JObject.Parse(File.ReadAllText(EmsFixture.DataFile));
+            ((JArray)data["customers"]).Add(data["customers"][0].DeepClone());
+            string twice = Path.GetTempFileName();
+            File.WriteAllText(twice, data.ToString());
+            m_Ems.Server.Dispose();
+            m_Ems.Start(twice);
+            try
+            {
+                m_Service.LoadAdditionalCustomerInfos();
+                Assert.Equal("(555)123-4567\n12 Main St\nSpringfield,IL 62701", m_Service.FindCustInfoByCustId(EmsFixture.JaneId));
+            }
+            finally
+            {
+                m_Ems.Server.Dispose();
+                m_Ems.Start();
+            }
         }
 
         [Fact]
@@ -141,6 +161,7 @@ namespace Telverel.Activate.Tests
         {
             Assert.Equal(new[] { "Alice Agent", "Carl Csr" }, m_Service.GetAgencyEmployeesAsync().Result.Select(e => e.FullName));
             Assert.Contains(m_Service.GetActionCodesAsync("Activity").Result, a => a.ActionName == "Email (In)");
+            Assert.Contains(m_Service.GetActionCodesAsync("Suspense").Result, a => a.ActionName == "Follow Up");
             Assert.Equal(new[] { "COR", "QUO", "POL" }, m_Service.GetAvailableDocTypeListAsync().Result.DocTypes.Select(d => d.Code));
         }
 
@@ -196,11 +217,18 @@ namespace Telverel.Activate.Tests
             m_Service.ReconnectToAgencyService();
             Assert.False(m_Service.IsAgencyServiceAlive());
             Assert.Empty(m_Service.FindPoliciesByCustomerIdAsync(Jane).Result);
+            //A load that fails is tried again
+            m_Service.CurrentDataLoadState = DataLoadState.NotLoaded;
+            Assert.False(m_Service.CheckGetServiceReady());
+            EmsFixture.WaitUntil(() => m_Service.CurrentDataLoadState != DataLoadState.IsLoading);
+            Assert.Equal(DataLoadState.NotLoaded, m_Service.CurrentDataLoadState);
 
             m_Ems.Start();
             m_Service.ReconnectToAgencyService();
             Assert.True(m_Service.IsAgencyServiceAlive());
             Assert.NotEmpty(m_Service.FindPoliciesByCustomerIdAsync(Jane).Result);
+            m_Service.CheckGetServiceReady();
+            EmsFixture.WaitUntil(() => m_Service.CurrentDataLoadState == DataLoadState.Loaded);
         }
     }
 }

@@ -34,9 +34,11 @@ namespace Telverel.Activate.Tests
 
         public EmsStandIn.EmsServer Server { get; private set; }
 
-        public void Start()
+        public static string DataFile => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "agency.json");
+
+        public void Start(string dataFile = null)
         {
-            Server = new EmsStandIn.EmsServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "agency.json"), m_Port, TimeSpan.FromHours(1));
+            Server = new EmsStandIn.EmsServer(dataFile ?? DataFile, m_Port, TimeSpan.FromHours(1));
             Server.Start();
         }
 

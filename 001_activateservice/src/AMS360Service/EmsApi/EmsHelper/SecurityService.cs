@@ -123,8 +123,8 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
         private static string GetUserContextJWT(string baseURL, string route, string loginKey, string agencyId, string userId, string password)
         {
             string loginKeyQueryString = "loginkey=" + loginKey;
-            string agencyNumQueryString = "agencyNo=" + agencyId;
-            string userNameQueryString = "username=" + userId;
+            string agencyNumQueryString = "agencyNo=" + HttpUtility.UrlEncode(agencyId);
+            string userNameQueryString = "username=" + HttpUtility.UrlEncode(userId);
             string passwordQueryString = "password=" + HttpUtility.UrlEncode(password);
             return CallWebRequest(baseURL, route, new List<string>() { loginKeyQueryString, agencyNumQueryString, userNameQueryString, passwordQueryString }, "Post");
         }
@@ -175,7 +175,7 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
             {
                 Uri uri2 = new Uri(new Uri(baseURL), route);
                 string requestUri2 = uri2.ToString();
-                string query = string.Format(queryString);
+                string query = queryString;
                 // Create a request using a URL that can receive a post.
                 HttpWebRequest request = WebRequest.Create(requestUri2) as HttpWebRequest;
 

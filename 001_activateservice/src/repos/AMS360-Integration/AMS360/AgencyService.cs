@@ -24,7 +24,7 @@ namespace Telverel.Activate.Service.AMS360
     public class AgencyService : IAgencyService
     {
         private readonly Dictionary<string, short> m_PriorityDict = new Dictionary<string, short> { { "Critical", 1 }, { "Normal", 5 }, { "Low", 10 } };
-        private List<ActionCode> m_ActionCodeCache = new List<ActionCode>();
+        private Dictionary<string, List<ActionCode>> m_ActionCodeCache = new Dictionary<string, List<ActionCode>> { { "Activity", new List<ActionCode>() }, { "Suspense", new List<ActionCode>() } };
         private DocumentTypes m_documentTypesCache = new DocumentTypes();
         private static IEmsServiceInterface m_EmsService = new EmsService();
         private static AgencyService m_TestInstance = null;
@@ -194,6 +194,12 @@ namespace Telverel.Activate.Service.AMS360
                 this.CurrentDataLoadState = DataLoadState.IsLoading;
                 _ = Task.Run(() => this.InitializeAsync()).ContinueWith(value1 =>
                 {
+                    if (!value1.Result)
+                    {
+                        this.CurrentDataLoadState = DataLoadState.NotLoaded;
+                        return;
+                    }
+
                     Task.Run(() => this.LoadAdditionalCustomerInfos()).ContinueWith(
                         value2 =>
                     {
@@ -235,7 +241,7 @@ namespace Telverel.Activate.Service.AMS360
                 customerAdditionalInfoList = JsonConvert.DeserializeObject(customerAdditionalInfos, typeof(List<CustomerAdditionalInfoModel>)) as List<CustomerAdditionalInfoModel>;
 
                 this.AddShortAdditionalInfoToCustomerDictionary(customerAdditionalInfoList);
-                _ = Task.Run(() => this.AddAdditionalInfoToCustomerDictionary(customerAdditionalInfoList));
+                this.AddAdditionalInfoToCustomerDictionary(customerAdditionalInfoList);
 
                 return this.CustomerShortAdditionalInfo;
             });
@@ -364,9 +370,8 @@ namespace Telverel.Activate.Service.AMS360
         {
             foreach (CustomerAdditionalInfoModel customerInfoEntity in customerAdditionalInfoList)
             {
-                this.CustomerShortAdditionalInfo.Add(
-                    customerInfoEntity.CustomerId.ToString(),
-                    customerInfoEntity.CustomerNumber.ToString());
+                this.CustomerShortAdditionalInfo[customerInfoEntity.CustomerId.ToString()] =
+                    customerInfoEntity.CustomerNumber.ToString();
             }
         }
 
@@ -731,7 +736,7 @@ namespace Telverel.Activate.Service.AMS360
         /// <inheritdoc/>
         public string FindCustInfoByCustId(string custId)
         {
-            return this.GetMatchingPersonInfoFromDictionary(custId, this.CustomerAdditionalInfos.Value);
+            return this.GetMatchingPersonInfoFromDictionary(custId, this.CustomerAdditionalInfos?.Value);
         }
 
         private string GetMatchingPersonInfoFromDictionary(string custId, Dictionary<string, string> custInfoToEntityIdMap)
@@ -1046,7 +1051,7 @@ namespace Telverel.Activate.Service.AMS360
 
                     this.EmployeeCache = new List<IPersonEntity>();
 
-                    results.EmployeeList.ForEach(e =>
+                    results.EmployeeList?.ForEach(e =>
                     {
                         this.EmployeeCache.Add(new Employee
                         {
@@ -1071,13 +1076,13 @@ namespace Telverel.Activate.Service.AMS360
         /// <inheritdoc/>
         public async Task<List<ActionCode>> GetActionCodesAsync(string actionCodeType)
         {
-            if (this.m_ActionCodeCache.Count == 0)
+            if (this.m_ActionCodeCache[actionCodeType].Count == 0)
             {
                 if (this.IsEMSAlive)
                 {
                     try
                     {
-                        if (this.m_ActionCodeCache.Count == 0)
+                        if (this.m_ActionCodeCache[actionCodeType].Count == 0)
                         {
                             return await this.GetActionCodesListAsync(actionCodeType);
                         }
@@ -1090,7 +1095,7 @@ namespace Telverel.Activate.Service.AMS360
                 }
             }
 
-            return new List<ActionCode>(this.m_ActionCodeCache);
+            return new List<ActionCode>(this.m_ActionCodeCache[actionCodeType]);
         }
 
         private async Task<List<ActionCode>> GetActionCodesListAsync(string actionCodeType)
@@ -1106,19 +1111,21 @@ namespace Telverel.Activate.Service.AMS360
             }
 
             var results = (ActionCode[])JsonConvert.DeserializeObject(jsonResult, typeof(ActionCode[]));
+            var actionCodes = new List<ActionCode>();
 
             if (results.Length > 0)
             {
                 foreach (ActionCode actionCode in results)
                 {
-                    this.m_ActionCodeCache.Add(new ActionCode
+                    actionCodes.Add(new ActionCode
                     {
                         ActionName = actionCode.ActionName,
                     });
                 }
             }
 
-            return new List<ActionCode>(this.m_ActionCodeCache);
+            this.m_ActionCodeCache[actionCodeType] = actionCodes;
+            return new List<ActionCode>(actionCodes);
         }
 
         /// <inheritdoc/>
@@ -1228,7 +1235,7 @@ namespace Telverel.Activate.Service.AMS360
                 case EntityType.Claim:
                 case EntityType.Aggregate:
                     {
-                        var result = this.ConvertUniqueCodeToSequenceNumber(entityId).Result;
+                        var result = await this.ConvertUniqueCodeToSequenceNumber(entityId);
                         var activityUrl = (ActivityUrl)JsonConvert.DeserializeObject(await m_EmsService.GetAgencyActivityUrlAsync(this.UserToken, entityType.ToString(), result), typeof(ActivityUrl));
                         return activityUrl.AgencyActivityUrl;
                     }
@@ -1264,7 +1271,7 @@ namespace Telverel.Activate.Service.AMS360
 
             this.EmployeeCache = new List<IPersonEntity>();
 
-            employees.ForEach(e =>
+            employees?.ForEach(e =>
             {
                 this.EmployeeCache.Add(new Employee
                 {

@@ -131,7 +131,7 @@ namespace Telverel.Activate.SharedModels
             public Guid? ActivityId { get; set; }
             public bool ActivityCreated
             {
-                get { return !string.IsNullOrEmpty(this.EntityId) && this.ActivityId != Guid.Empty; }
+                get { return !string.IsNullOrEmpty(this.EntityId) && this.ActivityId.HasValue && this.ActivityId != Guid.Empty; }
             }
         }
 

@@ -23,6 +23,8 @@ namespace Telverel.Activate.Tests
             var due = new DateTime(2026, 12, 24);
 
             Assert.False(mail.GetCreateOnSendFlag());
+            Assert.Null(mail.GetPolicyId());
+            Assert.Null(mail.GetClaimId());
             mail.SetCreateOnSendFlag();
             mail.SetPersonEntityId("C-1");
             mail.SetPersonEntityType("Customer");
@@ -39,10 +41,19 @@ namespace Telverel.Activate.Tests
             Assert.Equal(activityId, mail.GetActivityId());
             Assert.Equal("EMP1", mail.GetAssignTo());
             Assert.Equal(due, mail.GetDueDate());
-            Assert.Equal(Guid.Empty, mail.GetClaimId());
+            Assert.Null(mail.GetClaimId());
+            Assert.True(mail.ToMailMessage().Properties.ActivityCreated);
+            Assert.False(new SharedModels.Email.Properties { EntityId = "C-1" }.ActivityCreated);
 
             mail.SetPolicyId(null);
             Assert.Null(mail.GetPolicyId());
+
+            //A mail saved again keeps the attachments of its last save
+            var attachments = new List<SharedModels.Email.Attachment>();
+            mail.SetAttachments(new List<SharedModels.Email.Attachment>());
+            mail.SetAttachments(attachments);
+            Assert.Same(attachments, mail.GetAttachments());
+            mail.DisposeAttachments();
 
             mail.DeleteCreateOnSendFlag();
             mail.DeleteAssignTo();

@@ -62,9 +62,8 @@ namespace Telverel.Activate.Extensions
         public static Guid? GetPolicyId(this MailItem item)
         {
             var property = item.UserProperties.Find(EmailConstants.Property_PolicyId);
-            if (property?.Value != String.Empty)
+            if (Guid.TryParse(property?.Value, out Guid value))
             {
-                Guid.TryParse(property?.Value, out Guid value);
                 return value;
             }
 
@@ -153,13 +152,12 @@ namespace Telverel.Activate.Extensions
         public static Guid? GetClaimId(this MailItem item)
         {
             var property = item.UserProperties.Find(EmailConstants.Property_ClaimId);
-            Guid.TryParse(property?.Value, out Guid claimId);
-            return claimId;
+            return Guid.TryParse(property?.Value, out Guid claimId) ? claimId : (Guid?)null;
         }
 
         public static void SetAttachments(this MailItem item, List<Attachment>? attachments)
         {
-            m_attachments.Add(item.GetHashCode(), attachments);
+            m_attachments[item.GetHashCode()] = attachments;
         }
         
         public static List<Attachment>? GetAttachments(this MailItem item)

@@ -360,7 +360,7 @@ namespace Telverel.Activate
         }
 
         //This call will populate all data that does not require Email Recipient information
-        private async void PopulateActivityPanelAsync()
+        private async Task PopulateActivityPanelAsync()
         {
             //Send to main gui thread
             m_SyncContext.Post(p =>
@@ -637,6 +637,11 @@ namespace Telverel.Activate
             {
                 this.btnReconnect.Text = "Connected!";
             }
+            else
+            {
+                this.btnReconnect.Text = "Reconnect";
+                this.btnReconnect.Enabled = true;
+            }
         }
 
         #endregion
@@ -647,7 +652,7 @@ namespace Telverel.Activate
         private void DBToolTip(object sender, EventArgs e)
         {
             ComboBox compBox = (ComboBox)sender;
-            ToolTip dbTip = new ToolTip();
+            ToolTip dbTip = m_ToolTip;
             dbTip.SetToolTip(compBox, compBox.Text);
             try
             {
@@ -679,7 +684,7 @@ namespace Telverel.Activate
 
         private void Save_MouseHover(object sender, EventArgs e)
         {
-            ToolTip saveTip = new ToolTip();
+            ToolTip saveTip = m_ToolTip;
             string tipText = !dtpDueDate.Enabled ? "Save Activity" : "Save Activity and Suspense";
 
             saveTip.Show(tipText, btnActivity);
@@ -988,7 +993,7 @@ namespace Telverel.Activate
 
         private void OutlookMailItemPropertyChange(string propertyName)
         {
-            List<string> propertyTypes = new List<string>() { Extensions.EmailConstants.Property_To, Extensions.EmailConstants.Property_CC };
+            List<string> propertyTypes = new List<string>() { Extensions.EmailConstants.Property_To, Extensions.EmailConstants.Property_CC, Extensions.EmailConstants.Property_SentOnBehalfOfName };
             if (propertyTypes.Any(s => s.Contains(propertyName)))
             {
                 this.SuspendLayout();
@@ -1029,6 +1034,7 @@ namespace Telverel.Activate
             m_attachmentForm = new ActivityAttachmentForm(m_updatedAttachments, m_DocTypes);
             //Attach to cleanup when the main form closes
             //In case they had the attachment form open
+            this.FormRegionClosed -= CloseAttachmentForm;
             this.FormRegionClosed += CloseAttachmentForm;
             if (m_attachmentForm == null)
             {
@@ -1240,7 +1246,7 @@ namespace Telverel.Activate
         private void SetupStyleForCombobox()
         {
             cbCustName.IntegralHeight = false;
-            cbCustName.DropDownHeight = (cbCustName.Items.Count < 8) ? cbCustName.Items.Count * 16 : 130;
+            cbCustName.DropDownHeight = (cbCustName.Items.Count < 8) ? Math.Max(cbCustName.Items.Count, 1) * 16 : 130;
             cbCustName.DropDownWidth = DropDownWidth(cbCustName);
             cbCustName.MaxDropDownItems = 8;
         }

@@ -43,11 +43,14 @@ namespace Telverel.Activate
         private bool m_isSearchModeTurnedOn;
         private bool m_raiseUpdateData;
         private bool m_isWatermarkDispalayed;
+        //Tooltip of the combo boxes and the Save button
+        private ToolTip m_ToolTip;
 
         public TelverelFormRegion(Outlook.FormRegion formRegion)
             : base(Globals.Factory, formRegion)
         {
             this.InitializeComponent();
+            m_ToolTip = new ToolTip(this.components);
             m_OutlookMailItem = (Outlook.MailItem)formRegion.Item;
             MailMessage = m_OutlookMailItem.ToMailMessage(false);
 

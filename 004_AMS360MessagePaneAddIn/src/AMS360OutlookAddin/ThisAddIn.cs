@@ -73,6 +73,7 @@ namespace Telverel.Activate
             });
             if (activityId == Guid.Empty)
             {
+                mailItem.DisposeAttachments();
                 return;
             }
             mailItem.SetActivityId(activityId);

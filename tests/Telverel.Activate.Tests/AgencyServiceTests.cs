@@ -142,6 +142,7 @@ namespace Telverel.Activate.Tests
             {
                 m_Ems.Server.Dispose();
                 m_Ems.Start();
+                File.Delete(twice);
             }
         }
 

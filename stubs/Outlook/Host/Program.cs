@@ -22,7 +22,7 @@ namespace OutlookHost
         public static int Main(string[] args)
         {
             string baseDir = AppDomain.CurrentDomain.BaseDirectory;
-            string addIn = Path.Combine(baseDir, "../../../../../../004_AMS360MessagePaneAddIn/bin/Debug/net48/Telverel.AMS360OutlookAddin.dll");
+            string addIn = Path.Combine(baseDir, "../../../../../../AMS360OutlookAddin/bin/Debug/net48/Telverel.AMS360OutlookAddin.dll");
             string mailbox = Path.Combine(baseDir, "Mailbox");
             for (int i = 0; i + 1 < args.Length; i += 2)
             {

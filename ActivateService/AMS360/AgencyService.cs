@@ -23,7 +23,7 @@ namespace Telverel.Activate.Service.AMS360
     /// <inheritdoc cref="IAgencyService"/>
     public class AgencyService : IAgencyService
     {
-        private readonly Dictionary<string, short> m_PriorityDict = new Dictionary<string, short> { { "Critical", 1 }, { "Normal", 5 }, { "Low", 10 } };
+        private readonly Dictionary<string, short> m_PriorityDict = new Dictionary<string, short> { { "Critical", 1 }, { "Normal", EmsConstants.NORMALPRIORITY }, { "Low", 10 } };
         private Dictionary<string, List<ActionCode>> m_ActionCodeCache = new Dictionary<string, List<ActionCode>> { { "Activity", new List<ActionCode>() }, { "Suspense", new List<ActionCode>() } };
         private DocumentTypes m_documentTypesCache = new DocumentTypes();
         private static IEmsServiceInterface m_EmsService = new EmsService();
@@ -68,7 +68,7 @@ namespace Telverel.Activate.Service.AMS360
 
         private Dictionary<string, HashSet<string>> CustomerEmailtoCustomerId { get; set; }
 
-        private Dictionary<string, string> CustomerAdditionalInfotoCustomerId { get; set; }
+        private Dictionary<string, string> CustomerIdtoAdditionalInfo { get; set; }
 
         private Dictionary<string, string> CustomerShortAdditionalInfo { get; set; }
 
@@ -127,7 +127,7 @@ namespace Telverel.Activate.Service.AMS360
         /// <inheritdoc/>
         public bool SetUserCredentials(string agency, string username, string password, LoginType loginType)
         {
-            CredentialManagement.Credential userCredential = new CredentialManagement.Credential(username, password, agency, EmsConstants.CREDENTIAL_TARGET, loginType, CredentialType.Generic)
+            Credential userCredential = new Credential(username, password, agency, EmsConstants.CREDENTIAL_TARGET, loginType, CredentialType.Generic)
             {
                 SecretKey = EmsConstants.SecretKey,
             };
@@ -141,7 +141,7 @@ namespace Telverel.Activate.Service.AMS360
         {
             get
             {
-                CredentialManagement.Credential credentialQueryObject = new CredentialManagement.Credential(null, null, null, null)
+                Credential credentialQueryObject = new Credential(null, null, null, null)
                 {
                     Target = EmsConstants.CREDENTIAL_TARGET,
                 };
@@ -192,16 +192,16 @@ namespace Telverel.Activate.Service.AMS360
             if (this.CurrentDataLoadState == DataLoadState.NotLoaded)
             {
                 this.CurrentDataLoadState = DataLoadState.IsLoading;
-                _ = Task.Run(() => this.InitializeAsync()).ContinueWith(value1 =>
+                _ = Task.Run(() => this.InitializeAsync()).ContinueWith(initializeTask =>
                 {
-                    if (!value1.Result)
+                    if (!initializeTask.Result)
                     {
                         this.CurrentDataLoadState = DataLoadState.NotLoaded;
                         return;
                     }
 
                     Task.Run(() => this.LoadAdditionalCustomerInfos()).ContinueWith(
-                        value2 =>
+                        loadInfosTask =>
                     {
                         this.CurrentDataLoadState = DataLoadState.Loaded;
                     });
@@ -231,14 +231,14 @@ namespace Telverel.Activate.Service.AMS360
         /// </summary>
         public void LoadAdditionalCustomerInfos()
         {
-            this.CustomerAdditionalInfotoCustomerId = new Dictionary<string, string>();
+            this.CustomerIdtoAdditionalInfo = new Dictionary<string, string>();
             this.CustomerShortAdditionalInfo = new Dictionary<string, string>();
             var customerAdditionalInfoList = new List<CustomerAdditionalInfoModel>();
             this.CustomerAdditionalInfos = new Lazy<Dictionary<string, string>>(() =>
             {
                 string customerAdditionalInfos = m_EmsService.GetCustomersAddtionalInfo(this.UserToken).Result;
 
-                customerAdditionalInfoList = JsonConvert.DeserializeObject(customerAdditionalInfos, typeof(List<CustomerAdditionalInfoModel>)) as List<CustomerAdditionalInfoModel>;
+                customerAdditionalInfoList = JsonConvert.DeserializeObject<List<CustomerAdditionalInfoModel>>(customerAdditionalInfos);
 
                 this.AddShortAdditionalInfoToCustomerDictionary(customerAdditionalInfoList);
                 this.AddAdditionalInfoToCustomerDictionary(customerAdditionalInfoList);
@@ -267,7 +267,7 @@ namespace Telverel.Activate.Service.AMS360
                     this.BuildCustomerDictionary(customerBasicInfoList);
 
                     var jsonCustomerContacts = await m_EmsService.GetCustomerContactsAsync(this.UserToken);
-                    var customerContactsList = JsonConvert.DeserializeObject(jsonCustomerContacts, typeof(List<CustomerContactModel>)) as List<CustomerContactModel>;
+                    var customerContactsList = JsonConvert.DeserializeObject<List<CustomerContactModel>>(jsonCustomerContacts);
 
                     this.AddContactsToCustomerDictionary(customerContactsList);
                 }
@@ -275,7 +275,7 @@ namespace Telverel.Activate.Service.AMS360
                 if (this.EmployeeEmailList == null)
                 {
                     string jsonEmployees = await m_EmsService.GetEmployeesAsync(this.UserToken);
-                    var employeeList = (EmployeeListModel)JsonConvert.DeserializeObject(jsonEmployees, typeof(EmployeeListModel));
+                    var employeeList = JsonConvert.DeserializeObject<EmployeeListModel>(jsonEmployees);
                     this.CacheEmployees(employeeList?.EmployeeList);
                     this.EmployeeEmailList = employeeList?.EmployeeList?.Where(c => !string.IsNullOrEmpty(c.EMail)).Select(c => c.EMail).ToList();
                 }
@@ -283,26 +283,26 @@ namespace Telverel.Activate.Service.AMS360
                 if (this.VendorList == null)
                 {
                     var jsonVendors = await m_EmsService.GetVendorsAsync(this.UserToken);
-                    this.VendorList = JsonConvert.DeserializeObject(jsonVendors, typeof(List<VendorModel>)) as List<VendorModel>;
+                    this.VendorList = JsonConvert.DeserializeObject<List<VendorModel>>(jsonVendors);
                     this.VendorEmailList = this.VendorList?.Where(c => !string.IsNullOrEmpty(c.EMail)).Select(c => c.EMail).ToList();
                 }
 
                 if (this.CompanyEmailtoCompanyCode == null)
                 {
-                    var jsonCompanies = m_EmsService.GetCompaniesAsync(this.UserToken);
-                    var jsonCompanyAddresses = m_EmsService.GetCompanyAddressesAsync(this.UserToken);
-                    var jsonCompanyPersonnel = m_EmsService.GetUnderwritersAsync(this.UserToken);
+                    var companiesTask = m_EmsService.GetCompaniesAsync(this.UserToken);
+                    var companyAddressesTask = m_EmsService.GetCompanyAddressesAsync(this.UserToken);
+                    var companyPersonnelTask = m_EmsService.GetUnderwritersAsync(this.UserToken);
 
-                    var allComp = await jsonCompanies;
-                    var companyList = JsonConvert.DeserializeObject(allComp, typeof(List<CompanyModel>)) as List<CompanyModel>;
+                    var jsonCompanies = await companiesTask;
+                    var companyList = JsonConvert.DeserializeObject<List<CompanyModel>>(jsonCompanies);
                     this.BuildCompanyDictionary(companyList);
 
-                    var companyAddresses = await jsonCompanyAddresses;
-                    var companyAddressList = JsonConvert.DeserializeObject(companyAddresses, typeof(List<CompanyAddressModel>)) as List<CompanyAddressModel>;
+                    var jsonCompanyAddresses = await companyAddressesTask;
+                    var companyAddressList = JsonConvert.DeserializeObject<List<CompanyAddressModel>>(jsonCompanyAddresses);
                     this.AddCompanyEmailToCompanyDictionary(companyAddressList);
 
-                    var resultCompPers = await jsonCompanyPersonnel;
-                    var companyPersonnelList = JsonConvert.DeserializeObject(resultCompPers, typeof(List<UnderwriterModel>)) as List<UnderwriterModel>;
+                    var jsonCompanyPersonnel = await companyPersonnelTask;
+                    var companyPersonnelList = JsonConvert.DeserializeObject<List<UnderwriterModel>>(jsonCompanyPersonnel);
                     this.AddPersonnelEmailToCompanyDictionary(companyPersonnelList);
                 }
 
@@ -417,7 +417,7 @@ namespace Telverel.Activate.Service.AMS360
                             }
                         }
 
-                        this.RegisterAdditionalInfo(this.CustomerAdditionalInfotoCustomerId, newAdditionalInfo, customerId);
+                        this.RegisterAdditionalInfo(this.CustomerIdtoAdditionalInfo, newAdditionalInfo, customerId);
                     }
                 }
             }
@@ -496,8 +496,6 @@ namespace Telverel.Activate.Service.AMS360
             {
                 return;
             }
-
-            infoToRegister.ToUpper();
 
             if (custAdditionalInfoSet.ContainsKey(entityId))
             {
@@ -638,8 +636,7 @@ namespace Telverel.Activate.Service.AMS360
         /// <inheritdoc/>
         public List<IPersonEntity> FindAllPeople(string textForSearch)
         {
-            List<IPersonEntity> people = this.FindAllCustomers(textForSearch);
-            return people;
+            return this.FindAllCustomers(textForSearch);
         }
 
         /// <inheritdoc/>
@@ -669,11 +666,11 @@ namespace Telverel.Activate.Service.AMS360
                 return addresses.Contains(vendor.EMail, StringComparer.OrdinalIgnoreCase);
             });
 
-            var companies = new List<IPersonEntity>();
+            var foundVendors = new List<IPersonEntity>();
 
             foreach (var vendor in vendors)
             {
-                companies.Add(new Vendor
+                foundVendors.Add(new Vendor
                 {
                     Id = vendor.VendorCode,
                     FirstName = vendor.FirstName,
@@ -682,7 +679,7 @@ namespace Telverel.Activate.Service.AMS360
                 });
             }
 
-            return companies;
+            return foundVendors;
         }
 
         /// <inheritdoc/>
@@ -739,18 +736,18 @@ namespace Telverel.Activate.Service.AMS360
             return this.GetMatchingPersonInfoFromDictionary(custId, this.CustomerAdditionalInfos?.Value);
         }
 
-        private string GetMatchingPersonInfoFromDictionary(string custId, Dictionary<string, string> custInfoToEntityIdMap)
+        private string GetMatchingPersonInfoFromDictionary(string custId, Dictionary<string, string> custIdToShortInfoMap)
         {
             string result = string.Empty;
 
-            if (string.IsNullOrEmpty(custId) || custInfoToEntityIdMap == null)
+            if (string.IsNullOrEmpty(custId) || custIdToShortInfoMap == null)
             {
                 return result;
             }
 
-            if (custInfoToEntityIdMap.ContainsKey(custId))
+            if (custIdToShortInfoMap.ContainsKey(custId))
             {
-                this.CustomerAdditionalInfotoCustomerId.TryGetValue(custId, out result);
+                this.CustomerIdtoAdditionalInfo.TryGetValue(custId, out result);
             }
 
             return result;
@@ -768,7 +765,7 @@ namespace Telverel.Activate.Service.AMS360
 
             if (!string.IsNullOrWhiteSpace(textForSearch))
             {
-                entities.AddRange(entityIdToModelMap.Where(perFull => perFull.Value.FullName.ToLower().Contains(textForSearch.ToLower())).Select(perFull => perFull.Value).OrderBy(perFull => perFull.FullName));
+                entities.AddRange(entityIdToModelMap.Where(entry => entry.Value.FullName.ToLower().Contains(textForSearch.ToLower())).Select(entry => entry.Value).OrderBy(person => person.FullName));
             }
 
             return entities;
@@ -874,7 +871,7 @@ namespace Telverel.Activate.Service.AMS360
                 try
                 {
                     string jsonResult = await m_EmsService.GetSubmissionsAsync(this.UserToken, CustomerId);
-                    var results = (BasicPolicyInfo[])JsonConvert.DeserializeObject(jsonResult, typeof(BasicPolicyInfo[]));
+                    var results = JsonConvert.DeserializeObject<BasicPolicyInfo[]>(jsonResult);
 
                     foundSubmissions = this.CreatePolicies(results);
                 }
@@ -898,7 +895,7 @@ namespace Telverel.Activate.Service.AMS360
                 try
                 {
                     string jsonResult = await m_EmsService.GetPoliciesAsync(this.UserToken, CustomerId);
-                    var results = (BasicPolicyInfo[])JsonConvert.DeserializeObject(jsonResult, typeof(BasicPolicyInfo[]));
+                    var results = JsonConvert.DeserializeObject<BasicPolicyInfo[]>(jsonResult);
 
                     foundPolicies = this.CreatePolicies(results);
                 }
@@ -923,7 +920,7 @@ namespace Telverel.Activate.Service.AMS360
                 PolicyId = activity.PersonEntityType.Equals(EntityType.Customer.ToString()) ? activity.PolicyId : (Guid?)null,
                 AgencyNumber = this.m_CurrentAgencyId,
                 Action = activity.ActionComment,
-                EndEffDate = (Guid?)activity.PolicyId == null ? (DateTime?)null : activity.TransEffDate,
+                EndEffDate = activity.PolicyId == null ? (DateTime?)null : activity.TransEffDate,
                 TransactionDate = activity.TransDate,
                 TransactionComment = activity.CommentTran,
                 Attachments = new List<ActivityAttachmentPostModel>(),
@@ -934,16 +931,16 @@ namespace Telverel.Activate.Service.AMS360
 
             if (activity.Email.Data.Length > 0)
             {
-                var endcodedData = this.CompressData(activity.Email.Data);
+                var compressedData = this.CompressData(activity.Email.Data);
                 var attachment = new ActivityAttachmentPostModel
                 {
                     StorageOption = EmsConstants.STORAGE_DATABASE,
                     Comments = null,
                     Description = "Email message",
                     SourceFileName = "email.msg",
-                    FileSizeinBytes = endcodedData.Length,
+                    FileSizeinBytes = compressedData.Length,
                     Compressed = true,
-                    Data = endcodedData,
+                    Data = compressedData,
                 };
 
                 activityPost.Attachments.Add(attachment);
@@ -951,7 +948,7 @@ namespace Telverel.Activate.Service.AMS360
 
             activity.Email.Attachments.ForEach(a =>
             {
-                var endcodedData = this.CompressData(a.Data);
+                var compressedData = this.CompressData(a.Data);
                 var attachment = new ActivityAttachmentPostModel
                 {
                     StorageOption = EmsConstants.STORAGE_DATABASE,
@@ -959,9 +956,9 @@ namespace Telverel.Activate.Service.AMS360
                     Description = string.IsNullOrEmpty(a.DisplayName) ? "Attached from email message" : a.DisplayName,
                     SourceFileName = a.FileName,
                     AgencyDocumentType = a.DocType,
-                    FileSizeinBytes = endcodedData.Length,
+                    FileSizeinBytes = compressedData.Length,
                     Compressed = true,
-                    Data = endcodedData,
+                    Data = compressedData,
                 };
 
                 activityPost.Attachments.Add(attachment);
@@ -975,7 +972,7 @@ namespace Telverel.Activate.Service.AMS360
 
                     if (!Guid.TryParse(JsonConvert.DeserializeObject(jsonResult).ToString(), out Guid guidResult))
                     {
-                        var results = (ActivityResponseModel)JsonConvert.DeserializeObject(jsonResult, typeof(ActivityResponseModel));
+                        var results = JsonConvert.DeserializeObject<ActivityResponseModel>(jsonResult);
                         guidResult = results.ActivityId;
                     }
 
@@ -1017,7 +1014,7 @@ namespace Telverel.Activate.Service.AMS360
 
                     if (!Guid.TryParse(JsonConvert.DeserializeObject(jsonResult).ToString(), out Guid guidResult))
                     {
-                        var results = (SuspenseResponseModel)JsonConvert.DeserializeObject(jsonResult, typeof(SuspenseResponseModel));
+                        var results = JsonConvert.DeserializeObject<SuspenseResponseModel>(jsonResult);
                         guidResult = results.SuspenseId;
                     }
 
@@ -1047,7 +1044,7 @@ namespace Telverel.Activate.Service.AMS360
                 {
                     string jsonResult = await m_EmsService.GetEmployeesAsync(this.UserToken);
 
-                    var results = (EmployeeListModel)JsonConvert.DeserializeObject(jsonResult, typeof(EmployeeListModel));
+                    var results = JsonConvert.DeserializeObject<EmployeeListModel>(jsonResult);
 
                     this.EmployeeCache = new List<IPersonEntity>();
 
@@ -1110,7 +1107,7 @@ namespace Telverel.Activate.Service.AMS360
                 jsonResult = await m_EmsService.GetSuspenseActionCode(this.UserToken);
             }
 
-            var results = (ActionCode[])JsonConvert.DeserializeObject(jsonResult, typeof(ActionCode[]));
+            var results = JsonConvert.DeserializeObject<ActionCode[]>(jsonResult);
             var actionCodes = new List<ActionCode>();
 
             if (results.Length > 0)
@@ -1141,7 +1138,7 @@ namespace Telverel.Activate.Service.AMS360
                         {
                             var jsonResult = await m_EmsService.GetAvailableDocTypeListAsync(this.UserToken);
 
-                            this.m_documentTypesCache = (DocumentTypes)JsonConvert.DeserializeObject(jsonResult, typeof(DocumentTypes));
+                            this.m_documentTypesCache = JsonConvert.DeserializeObject<DocumentTypes>(jsonResult);
                         }
                         catch
                         {
@@ -1165,7 +1162,7 @@ namespace Telverel.Activate.Service.AMS360
                 try
                 {
                     string jsonResult = await m_EmsService.GetPolicyTransactionAsync(this.UserToken, PolId);
-                    var transactions = (PolicyTransaction[])JsonConvert.DeserializeObject(jsonResult, typeof(PolicyTransaction[]));
+                    var transactions = JsonConvert.DeserializeObject<PolicyTransaction[]>(jsonResult);
 
                     if (transactions.Length > 0)
                     {
@@ -1194,24 +1191,24 @@ namespace Telverel.Activate.Service.AMS360
         /// <inheritdoc/>
         public async Task<List<PolicyClaims>> FindClaimsbyTransactionAsync(Guid polId)
         {
-            var foundTransactions = new List<PolicyClaims>();
+            var foundClaims = new List<PolicyClaims>();
 
             if (this.IsEMSAlive)
             {
                 try
                 {
                     string jsonResult = await m_EmsService.GetClaimsByTransaction(this.UserToken, polId);
-                    var transactions = (PolicyClaims[])JsonConvert.DeserializeObject(jsonResult, typeof(PolicyClaims[]));
+                    var claims = JsonConvert.DeserializeObject<PolicyClaims[]>(jsonResult);
 
-                    if (transactions.Length > 0)
+                    if (claims.Length > 0)
                     {
-                        foreach (PolicyClaims transaction in transactions)
+                        foreach (PolicyClaims claim in claims)
                         {
-                            foundTransactions.Add(new PolicyClaims
+                            foundClaims.Add(new PolicyClaims
                             {
-                                LossDate = transaction.LossDate,
-                                ClaimNumber = transaction.ClaimNumber,
-                                ClaimId = transaction.ClaimId,
+                                LossDate = claim.LossDate,
+                                ClaimNumber = claim.ClaimNumber,
+                                ClaimId = claim.ClaimId,
                             });
                         }
                     }
@@ -1223,7 +1220,7 @@ namespace Telverel.Activate.Service.AMS360
                 }
             }
 
-            return foundTransactions;
+            return foundClaims;
         }
 
         /// <inheritdoc/>
@@ -1235,14 +1232,14 @@ namespace Telverel.Activate.Service.AMS360
                 case EntityType.Claim:
                 case EntityType.Aggregate:
                     {
-                        var result = await this.ConvertUniqueCodeToSequenceNumber(entityId);
-                        var activityUrl = (ActivityUrl)JsonConvert.DeserializeObject(await m_EmsService.GetAgencyActivityUrlAsync(this.UserToken, entityType.ToString(), result), typeof(ActivityUrl));
+                        var sequenceNumber = await this.ConvertUniqueCodeToSequenceNumber(entityId);
+                        var activityUrl = JsonConvert.DeserializeObject<ActivityUrl>(await m_EmsService.GetAgencyActivityUrlAsync(this.UserToken, entityType.ToString(), sequenceNumber));
                         return activityUrl.AgencyActivityUrl;
                     }
 
                 case EntityType.Customer:
                     {
-                        var activityUrl = (ActivityUrl)JsonConvert.DeserializeObject(await m_EmsService.GetAgencyActivityUrlAsync(this.UserToken, entityType.ToString(), entityId), typeof(ActivityUrl));
+                        var activityUrl = JsonConvert.DeserializeObject<ActivityUrl>(await m_EmsService.GetAgencyActivityUrlAsync(this.UserToken, entityType.ToString(), entityId));
                         return activityUrl.AgencyActivityUrl;
                     }
 

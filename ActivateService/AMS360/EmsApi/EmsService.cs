@@ -119,7 +119,7 @@ namespace Telverel.Activate.Service.AMS360.EmsApi
         {
             int loopCount = 0;
             int totalRecords = 0;
-            PagingPostResponse<CustomerBasicInfo, CustomerFilterPostRequest> pagingRespones = null;
+            PagingPostResponse<CustomerBasicInfo, CustomerFilterPostRequest> pagingResponse = null;
             var customerList = new List<CustomerBasicInfo>();
 
             try
@@ -127,8 +127,8 @@ namespace Telverel.Activate.Service.AMS360.EmsApi
                 // Loop for up to the total Count
                 do
                 {
-                    PagingRequest<CustomerFilterPostRequest> pageModel = pagingRespones == null ?
-                    this.GetPageRequestModel(customerList.Count) : pagingRespones.NextPageRequestBody;
+                    PagingRequest<CustomerFilterPostRequest> pageModel = pagingResponse == null ?
+                    this.GetPageRequestModel(customerList.Count) : pagingResponse.NextPageRequestBody;
 
                     string response = await EMSGetCall(authToken: authToken, 
                                                  route: routeString, 
@@ -138,13 +138,12 @@ namespace Telverel.Activate.Service.AMS360.EmsApi
                     if (!string.IsNullOrEmpty(response))
                     {
                         // Time to convert this object to an PagingResponse Object
-                        pagingRespones = (PagingPostResponse<CustomerBasicInfo,CustomerFilterPostRequest>)
-                        JsonConvert.DeserializeObject(response, typeof(PagingPostResponse<CustomerBasicInfo,CustomerFilterPostRequest>));
+                        pagingResponse = JsonConvert.DeserializeObject<PagingPostResponse<CustomerBasicInfo, CustomerFilterPostRequest>>(response);
 
-                        if (pagingRespones != null)
+                        if (pagingResponse != null)
                         {
-                            customerList.AddRange(pagingRespones.Response.ToList<CustomerBasicInfo>());
-                            totalRecords =    (int)pagingRespones.TotalCount;  
+                            customerList.AddRange(pagingResponse.Response.ToList<CustomerBasicInfo>());
+                            totalRecords =    (int)pagingResponse.TotalCount;  
                         }
                     }
                 } while (++loopCount <= 1000 
@@ -240,11 +239,11 @@ namespace Telverel.Activate.Service.AMS360.EmsApi
             using (HttpClient httpClient = new HttpClient())
             {
                 ConfigureHttpClient(httpClient,  authToken);
-                HttpResponseMessage getVendorsResponseMssg = httpClient.GetAsync(urlWithParams).Result;
+                HttpResponseMessage response = httpClient.GetAsync(urlWithParams).Result;
 
-                if (!getVendorsResponseMssg.IsSuccessStatusCode)
+                if (!response.IsSuccessStatusCode)
                 {
-                    if (getVendorsResponseMssg.StatusCode == System.Net.HttpStatusCode.NotFound)
+                    if (response.StatusCode == System.Net.HttpStatusCode.NotFound)
                     {
                         // Service returned no data return
                         return string.Empty;
@@ -252,9 +251,9 @@ namespace Telverel.Activate.Service.AMS360.EmsApi
 
                     throw new Exception(
                         string.Format("AMS {0} api service returned {1}. Message: {2}",
-                        serviceCallName, getVendorsResponseMssg.StatusCode, getVendorsResponseMssg.Content.ReadAsStringAsync().Result));
+                        serviceCallName, response.StatusCode, response.Content.ReadAsStringAsync().Result));
                 }
-                return await getVendorsResponseMssg.Content.ReadAsStringAsync().ConfigureAwait(false);
+                return await response.Content.ReadAsStringAsync().ConfigureAwait(false);
             }
         }
 

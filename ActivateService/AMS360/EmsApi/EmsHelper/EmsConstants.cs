@@ -46,9 +46,9 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
 
         //NOTE: Replace or override in the config
         public static readonly string SecretKey =
-                   string.IsNullOrWhiteSpace(System.Configuration.ConfigurationManager.AppSettings["APP_KEY"]) ? 
+                   string.IsNullOrWhiteSpace(ConfigurationManager.AppSettings["APP_KEY"]) ? 
                         "YOUR-APP-KEY" :
-                        System.Configuration.ConfigurationManager.AppSettings["APP_KEY"];
+                        ConfigurationManager.AppSettings["APP_KEY"];
 
         /// <summary>
         /// Windows credential target name

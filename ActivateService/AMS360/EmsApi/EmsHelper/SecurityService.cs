@@ -89,7 +89,7 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
                     string loginResponse = GetUserContextJWT(baseURL, "auth/user/login", loginKey, agencyId, userId, password);
                     try
                     {
-                        AMSLogin = (AmsLoginResponseModel)JsonConvert.DeserializeObject(loginResponse, typeof(AmsLoginResponseModel));
+                        AMSLogin = JsonConvert.DeserializeObject<AmsLoginResponseModel>(loginResponse);
                         m_RefreshToken = Guid.Parse(AMSLogin.refreshToken);
                         m_AccessToken = AMSLogin.accessJwt;
                     }
@@ -173,20 +173,17 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
             // Post Method for getting the JWT 
             if (httpMethod == "Post")
             {
-                Uri uri2 = new Uri(new Uri(baseURL), route);
-                string requestUri2 = uri2.ToString();
-                string query = queryString;
                 // Create a request using a URL that can receive a post.
-                HttpWebRequest request = WebRequest.Create(requestUri2) as HttpWebRequest;
+                HttpWebRequest request = WebRequest.Create(requestUri) as HttpWebRequest;
 
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
-                request.ContentLength = query.Length;
+                request.ContentLength = queryString.Length;
                 request.Accept = "application/json";
 
                 //Post the Data to the steam 
                 StreamWriter streamWriter = new StreamWriter(request.GetRequestStream());
-                streamWriter.Write(query);
+                streamWriter.Write(queryString);
                 streamWriter.Close();
 
                 StreamReader streamReader = new StreamReader(request.GetResponse().GetResponseStream(), Encoding.ASCII);
@@ -221,19 +218,19 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
         }
         public static bool IsTokenExpired(string AccessToken)
         {
-            JwtSecurityTokenHandler jsth = new JwtSecurityTokenHandler();
-            Int64 CurrentTimestamp = 0;
+            JwtSecurityTokenHandler tokenHandler = new JwtSecurityTokenHandler();
+            Int64 expiryTimestamp = 0;
 
-            foreach (var item in jsth.ReadJwtToken(AccessToken).Claims)
+            foreach (var item in tokenHandler.ReadJwtToken(AccessToken).Claims)
             {
                 if (item.Type == "exp")
                 {
-                    CurrentTimestamp = Convert.ToInt64(item.Value);
+                    expiryTimestamp = Convert.ToInt64(item.Value);
                     break;
                 }
             }
 
-            if (DateTimeOffset.Now.ToUnixTimeSeconds() < CurrentTimestamp)
+            if (DateTimeOffset.Now.ToUnixTimeSeconds() < expiryTimestamp)
             {
                 return false;
             }
@@ -255,16 +252,15 @@ namespace Telverel.Activate.Service.AMS360.EmsApi.EmsHelper
             {
                 if (credential.LoginType == LoginType.Sso)
                 {
-                    return IsTokenExpired(credential.Password) ? false : true;
+                    return !IsTokenExpired(credential.Password);
                 }
                 else
                 {
                     string loginKey = GetEMSLoginKey(baseURL, "auth", credential.SecretKey);
                     if (!string.IsNullOrWhiteSpace(loginKey))
                     {
-                        AmsLoginResponseModel AMSLogin = new AmsLoginResponseModel();
                         string loginResponse = GetUserContextJWT(baseURL, "auth/user/login", loginKey, credential.Agency, credential.Username, credential.Password);
-                        AMSLogin = (AmsLoginResponseModel)JsonConvert.DeserializeObject(loginResponse, typeof(AmsLoginResponseModel));
+                        AmsLoginResponseModel AMSLogin = JsonConvert.DeserializeObject<AmsLoginResponseModel>(loginResponse);
                         return !string.IsNullOrWhiteSpace(AMSLogin.accessJwt);
                     }
                 }

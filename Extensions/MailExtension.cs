@@ -84,8 +84,8 @@ namespace Telverel.Activate.Extensions
 
         public static void SetPolicyTransactionEffDate(this MailItem item, DateTime? value)
         {
-            var policyEffDate = item.UserProperties.Add(EmailConstants.Property_ActivityTransactionEffectiveDate, OlUserPropertyType.olDateTime);
-            policyEffDate.Value = value;
+            var transactionEffDate = item.UserProperties.Add(EmailConstants.Property_ActivityTransactionEffectiveDate, OlUserPropertyType.olDateTime);
+            transactionEffDate.Value = value;
         }
 
         public static DateTime? GetPolicyTransactionEffDate(this MailItem item)
@@ -139,7 +139,7 @@ namespace Telverel.Activate.Extensions
         
         public static string GetActivityDescription(this MailItem item)
         {
-            var property = item.UserProperties.Find(Telverel.Activate.Extensions.EmailConstants.Property_ActivityDesc);
+            var property = item.UserProperties.Find(EmailConstants.Property_ActivityDesc);
             return property?.Value;
         }
         
@@ -225,7 +225,7 @@ namespace Telverel.Activate.Extensions
         
         public static void DeleteDueDate(this MailItem item)
         {
-            item.UserProperties.Find(Telverel.Activate.Extensions.EmailConstants.Property_DueDate)?.Delete();
+            item.UserProperties.Find(EmailConstants.Property_DueDate)?.Delete();
         }
         
         public static void SetSuspensePriority(this MailItem item, string value)

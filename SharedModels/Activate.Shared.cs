@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Telverel.Activate.SharedModels;
-using SharedModels;
 
 namespace Telverel.Activate.SharedModels
 {

@@ -192,10 +192,10 @@ namespace Telverel.Activate
         {
             // Gets the class name of the window
             StringBuilder sbClassName = new StringBuilder(256);
-            IntPtr nRet = (IntPtr)GetClassName(IHwnd, sbClassName, sbClassName.Capacity);
-            if (nRet.ToInt64() != 0)
+            int nRet = GetClassName(IHwnd, sbClassName, sbClassName.Capacity);
+            if (nRet != 0)
             {
-                return sbClassName.ToString().Substring(0, nRet.ToInt32());
+                return sbClassName.ToString().Substring(0, nRet);
             }
             return sbClassName.ToString();
         }
@@ -207,8 +207,7 @@ namespace Telverel.Activate
         /// <returns>Inspector hwnd value</returns>
         public static IntPtr GetInspectorHandle(string sCaption)
         {
-            IntPtr hwnd = FindWindow("rctrl_renwnd32", sCaption);
-            return hwnd;
+            return FindWindow("rctrl_renwnd32", sCaption);
         }
 
         /// <summary>

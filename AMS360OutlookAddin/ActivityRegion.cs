@@ -239,7 +239,7 @@ namespace Telverel.Activate
                 picLogo.Show();
 
                 Height = SizeConstants.CreateActivityHeight;
-                panel1.Height = SizeConstants.CreateActivityHeight - SizeConstants.TopMarginHeight;
+                mainPanel.Height = SizeConstants.CreateActivityHeight - SizeConstants.TopMarginHeight;
             }
             finally { this.ResumeLayout(); this.Refresh(); }
 
@@ -268,7 +268,7 @@ namespace Telverel.Activate
             picLogo.Show();
 
             Height = SizeConstants.CreatedHeight;
-            panel1.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
+            mainPanel.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
             try
             {
                 this.OutlookFormRegion.Reflow();
@@ -289,7 +289,7 @@ namespace Telverel.Activate
 
                 this.BackColor = System.Drawing.SystemColors.Window;
                 Height = 5;
-                panel1.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
+                mainPanel.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
                 try
                 {
                     this.OutlookFormRegion.Reflow();
@@ -310,12 +310,12 @@ namespace Telverel.Activate
                 errorPanel.Hide();
 
                 lblCreated.Text = this.m_AgencyService.ActivityPreviouslyCreatedMessage;
-                linkLabel1.Visible = true;
+                lnkViewActivities.Visible = true;
 
                 createdPanel.Show();
                 picLogo.Show();
                 Height = SizeConstants.CreatedHeight;
-                panel1.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
+                mainPanel.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
 
                 try
                 {
@@ -339,12 +339,12 @@ namespace Telverel.Activate
                 errorPanel.Hide();
 
                 lblCreated.Text = statusMessage;
-                linkLabel1.Visible = false;
+                lnkViewActivities.Visible = false;
 
                 createdPanel.Show();
                 picLogo.Show();
                 Height = SizeConstants.CreatedHeight;
-                panel1.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
+                mainPanel.Height = SizeConstants.CreatedHeight - SizeConstants.TopMarginHeight;
 
                 try
                 {
@@ -651,16 +651,15 @@ namespace Telverel.Activate
         //Use this to set tooltips to work for drop downs
         private void DBToolTip(object sender, EventArgs e)
         {
-            ComboBox compBox = (ComboBox)sender;
-            ToolTip dbTip = m_ToolTip;
-            dbTip.SetToolTip(compBox, compBox.Text);
+            ComboBox comboBox = (ComboBox)sender;
+            m_ToolTip.SetToolTip(comboBox, comboBox.Text);
             try
             {
-                compBox.DropDownWidth = DropDownWidth(compBox);
+                comboBox.DropDownWidth = DropDownWidth(comboBox);
             }
             catch { }
 
-            compBox.SelectionLength = 0;
+            comboBox.SelectionLength = 0;
         }
 
         //Calculates the width to use for the drop down portion based on the combobox contents
@@ -684,10 +683,9 @@ namespace Telverel.Activate
 
         private void Save_MouseHover(object sender, EventArgs e)
         {
-            ToolTip saveTip = m_ToolTip;
             string tipText = !dtpDueDate.Enabled ? "Save Activity" : "Save Activity and Suspense";
 
-            saveTip.Show(tipText, btnActivity);
+            m_ToolTip.Show(tipText, btnActivity);
         }
 
         private void Save_Click(object sender, EventArgs e)
@@ -756,7 +754,7 @@ namespace Telverel.Activate
                 Activity activity = new Activity()
                 {
                     PersonEntityId = SelectedPerson.Id,
-                    PersonEntityType = (SelectedPerson.Type).ToString(),
+                    PersonEntityType = SelectedPerson.Type.ToString(),
                     PolicyId = SelectedPolicy?.Id,
                     Email = MailMessage,
                     CommentTran = tbActivityDescription.Text,
@@ -889,11 +887,11 @@ namespace Telverel.Activate
             if (showScrollBar) SetVAndHScrollbars();
             else SetDefaultLocation();
 
-            if (MailMessage?.Direction == SharedModels.Email.MailDirection.Outbound)
+            if (MailMessage?.Direction == MailDirection.Outbound)
             {
                 int w = this.OutlookFormRegion.Application.ActiveWindow().Width;
                 this.Width = w;
-                panel1.Width = w - 10;
+                mainPanel.Width = w - 10;
             }
 
         }
@@ -993,7 +991,7 @@ namespace Telverel.Activate
 
         private void OutlookMailItemPropertyChange(string propertyName)
         {
-            List<string> propertyTypes = new List<string>() { Extensions.EmailConstants.Property_To, Extensions.EmailConstants.Property_CC, Extensions.EmailConstants.Property_SentOnBehalfOfName };
+            List<string> propertyTypes = new List<string>() { EmailConstants.Property_To, EmailConstants.Property_CC, EmailConstants.Property_SentOnBehalfOfName };
             if (propertyTypes.Any(s => s.Contains(propertyName)))
             {
                 this.SuspendLayout();
@@ -1015,7 +1013,7 @@ namespace Telverel.Activate
                 }
                 if (PersonList?.Count > 0)
                 {
-                    if (panel1.Height < SizeConstants.CreateActivityHeight - SizeConstants.TopMarginHeight)
+                    if (mainPanel.Height < SizeConstants.CreateActivityHeight - SizeConstants.TopMarginHeight)
                     {
                         ShowActivityPanel();
                     }
@@ -1055,7 +1053,7 @@ namespace Telverel.Activate
 
         private void AttachmentFormClosing(object sender, EventArgs e)
         {
-            m_updatedAttachments = (m_attachmentForm as ActivityAttachmentForm).resultAttachments;
+            m_updatedAttachments = m_attachmentForm.resultAttachments;
         }
 
         private void AttachmentFormClosed(object sender, EventArgs e)
@@ -1111,29 +1109,25 @@ namespace Telverel.Activate
         //Combination of the mouse double click handler and a control click
         private void tbActivityDescription_MouseClick(object sender, MouseEventArgs e)
         {
-            TextBox rtb = sender as TextBox;
-            SetFocusOnDescription(rtb);
+            SetFocusOnDescription(sender as TextBox);
         }
 
         //The double click and the click required two separate handlers
         private void tbActivityDescription_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            TextBox rtb = sender as TextBox;
-            SetFocusOnDescription(rtb);
+            SetFocusOnDescription(sender as TextBox);
         }
 
         //The double click and the click required two separate handlers
         private void txtSuspenseDescription_MouseClick(object sender, MouseEventArgs e)
         {
-            TextBox rtb = sender as TextBox;
-            SetFocusOnDescription(rtb);
+            SetFocusOnDescription(sender as TextBox);
         }
 
         //The double click and the click required two separate handlers
         private void txtSuspenseDescription_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            TextBox rtb = sender as TextBox;
-            SetFocusOnDescription(rtb);
+            SetFocusOnDescription(sender as TextBox);
         }
 
         //Common function for all the click handlers.
@@ -1168,7 +1162,7 @@ namespace Telverel.Activate
 
         private void ShowWaterMark(bool isVisible)
         {
-            m_isWatermarkDispalayed = isVisible;
+            m_isWatermarkDisplayed = isVisible;
 
             if (isVisible)
             {
@@ -1255,7 +1249,7 @@ namespace Telverel.Activate
         {
             if (m_isSearchModeTurnedOn)
             {
-                if (m_isWatermarkDispalayed)
+                if (m_isWatermarkDisplayed)
                 {
                     ShowWaterMark(false);
                 }
@@ -1338,7 +1332,7 @@ namespace Telverel.Activate
         //UpdateData method on every delay time interval
         private void cbCustName_DelayedTextChanged(object sender, EventArgs e)
         {
-            if (!m_isWatermarkDispalayed)
+            if (!m_isWatermarkDisplayed)
             {
                 RunSearch();
                 Cursor.Current = Cursors.Default;
@@ -1455,12 +1449,12 @@ namespace Telverel.Activate
         {
             this.components = new System.ComponentModel.Container();
             this.picLogo = new System.Windows.Forms.PictureBox();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.mainPanel = new System.Windows.Forms.Panel();
             this.errorPanel = new System.Windows.Forms.Panel();
             this.lblError = new System.Windows.Forms.Label();
             this.btnReconnect = new System.Windows.Forms.Button();
             this.createdPanel = new System.Windows.Forms.Panel();
-            this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+            this.lnkViewActivities = new System.Windows.Forms.LinkLabel();
             this.lblCreated = new System.Windows.Forms.Label();
             this.tblGeneral = new System.Windows.Forms.TableLayoutPanel();
             this.tblLogoAndSave = new System.Windows.Forms.TableLayoutPanel();
@@ -1482,7 +1476,7 @@ namespace Telverel.Activate
             this.cbCustName = new Telverel.Activate.CustomCombobox();
             this.cbEffDate = new System.Windows.Forms.ComboBox();
             this.lblName = new System.Windows.Forms.Label();
-            this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
+            this.tblEffDateAndAttachments = new System.Windows.Forms.TableLayoutPanel();
             this.lblEffDate = new System.Windows.Forms.Label();
             this.lnkActivityAttch = new System.Windows.Forms.LinkLabel();
             this.tblActivityDescription = new System.Windows.Forms.TableLayoutPanel();
@@ -1500,11 +1494,11 @@ namespace Telverel.Activate
             this.lblDueDate = new System.Windows.Forms.Label();
             this.lblPriority = new System.Windows.Forms.Label();
             this.tblSuspenseDescription = new System.Windows.Forms.TableLayoutPanel();
-            this.lblSuspenceDesc = new System.Windows.Forms.Label();
+            this.lblSuspenseDesc = new System.Windows.Forms.Label();
             this.txtSuspenseDescription = new System.Windows.Forms.TextBox();
             this.tooltipCustomerInfo = new System.Windows.Forms.ToolTip(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.picLogo)).BeginInit();
-            this.panel1.SuspendLayout();
+            this.mainPanel.SuspendLayout();
             this.errorPanel.SuspendLayout();
             this.createdPanel.SuspendLayout();
             this.tblGeneral.SuspendLayout();
@@ -1514,7 +1508,7 @@ namespace Telverel.Activate
             this.grpCreateActivity.SuspendLayout();
             this.tblCreateActivity.SuspendLayout();
             this.tblActivitySettings.SuspendLayout();
-            this.tableLayoutPanel1.SuspendLayout();
+            this.tblEffDateAndAttachments.SuspendLayout();
             this.tblActivityDescription.SuspendLayout();
             this.grpCreateSuspense.SuspendLayout();
             this.tblCreateSuspense.SuspendLayout();
@@ -1537,21 +1531,21 @@ namespace Telverel.Activate
             this.picLogo.TabIndex = 3;
             this.picLogo.TabStop = false;
             // 
-            // panel1
+            // mainPanel
             // 
-            this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.mainPanel.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.panel1.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
-            this.panel1.BackColor = System.Drawing.SystemColors.Window;
-            this.panel1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.panel1.Controls.Add(this.errorPanel);
-            this.panel1.Controls.Add(this.createdPanel);
-            this.panel1.Controls.Add(this.tblGeneral);
-            this.panel1.Location = new System.Drawing.Point(0, 0);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(1163, 200);
-            this.panel1.TabIndex = 4;
+            this.mainPanel.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this.mainPanel.BackColor = System.Drawing.SystemColors.Window;
+            this.mainPanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.mainPanel.Controls.Add(this.errorPanel);
+            this.mainPanel.Controls.Add(this.createdPanel);
+            this.mainPanel.Controls.Add(this.tblGeneral);
+            this.mainPanel.Location = new System.Drawing.Point(0, 0);
+            this.mainPanel.Name = "mainPanel";
+            this.mainPanel.Size = new System.Drawing.Size(1163, 200);
+            this.mainPanel.TabIndex = 4;
             // 
             // errorPanel
             // 
@@ -1587,23 +1581,23 @@ namespace Telverel.Activate
             // createdPanel
             // 
             this.createdPanel.BackColor = System.Drawing.SystemColors.Window;
-            this.createdPanel.Controls.Add(this.linkLabel1);
+            this.createdPanel.Controls.Add(this.lnkViewActivities);
             this.createdPanel.Controls.Add(this.lblCreated);
             this.createdPanel.Location = new System.Drawing.Point(1, 0);
             this.createdPanel.Name = "createdPanel";
             this.createdPanel.Size = new System.Drawing.Size(423, 56);
             this.createdPanel.TabIndex = 21;
             // 
-            // linkLabel1
+            // lnkViewActivities
             // 
-            this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Location = new System.Drawing.Point(14, 32);
-            this.linkLabel1.Name = "linkLabel1";
-            this.linkLabel1.Size = new System.Drawing.Size(114, 14);
-            this.linkLabel1.TabIndex = 20;
-            this.linkLabel1.TabStop = true;
-            this.linkLabel1.Text = "Click to view Activities";
-            this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.AMS360Link_Clicked);
+            this.lnkViewActivities.AutoSize = true;
+            this.lnkViewActivities.Location = new System.Drawing.Point(14, 32);
+            this.lnkViewActivities.Name = "lnkViewActivities";
+            this.lnkViewActivities.Size = new System.Drawing.Size(114, 14);
+            this.lnkViewActivities.TabIndex = 20;
+            this.lnkViewActivities.TabStop = true;
+            this.lnkViewActivities.Text = "Click to view Activities";
+            this.lnkViewActivities.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.AMS360Link_Clicked);
             // 
             // lblCreated
             // 
@@ -1756,7 +1750,7 @@ namespace Telverel.Activate
             this.tblActivitySettings.Controls.Add(this.cbCustName, 1, 0);
             this.tblActivitySettings.Controls.Add(this.cbEffDate, 1, 2);
             this.tblActivitySettings.Controls.Add(this.lblName, 0, 0);
-            this.tblActivitySettings.Controls.Add(this.tableLayoutPanel1, 0, 2);
+            this.tblActivitySettings.Controls.Add(this.tblEffDateAndAttachments, 0, 2);
             this.tblActivitySettings.Location = new System.Drawing.Point(0, 0);
             this.tblActivitySettings.Margin = new System.Windows.Forms.Padding(0);
             this.tblActivitySettings.Name = "tblActivitySettings";
@@ -1921,20 +1915,20 @@ namespace Telverel.Activate
             this.lblName.Text = "Name: ";
             this.lblName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // tableLayoutPanel1
+            // tblEffDateAndAttachments
             // 
-            this.tableLayoutPanel1.ColumnCount = 1;
-            this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
-            this.tableLayoutPanel1.Controls.Add(this.lblEffDate, 0, 0);
-            this.tableLayoutPanel1.Controls.Add(this.lnkActivityAttch, 0, 1);
-            this.tableLayoutPanel1.Location = new System.Drawing.Point(0, 58);
-            this.tableLayoutPanel1.Margin = new System.Windows.Forms.Padding(0, 0, 0, 5);
-            this.tableLayoutPanel1.Name = "tableLayoutPanel1";
-            this.tableLayoutPanel1.RowCount = 2;
-            this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 60F));
-            this.tableLayoutPanel1.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 40F));
-            this.tableLayoutPanel1.Size = new System.Drawing.Size(107, 36);
-            this.tableLayoutPanel1.TabIndex = 41;
+            this.tblEffDateAndAttachments.ColumnCount = 1;
+            this.tblEffDateAndAttachments.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this.tblEffDateAndAttachments.Controls.Add(this.lblEffDate, 0, 0);
+            this.tblEffDateAndAttachments.Controls.Add(this.lnkActivityAttch, 0, 1);
+            this.tblEffDateAndAttachments.Location = new System.Drawing.Point(0, 58);
+            this.tblEffDateAndAttachments.Margin = new System.Windows.Forms.Padding(0, 0, 0, 5);
+            this.tblEffDateAndAttachments.Name = "tblEffDateAndAttachments";
+            this.tblEffDateAndAttachments.RowCount = 2;
+            this.tblEffDateAndAttachments.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 60F));
+            this.tblEffDateAndAttachments.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 40F));
+            this.tblEffDateAndAttachments.Size = new System.Drawing.Size(107, 36);
+            this.tblEffDateAndAttachments.TabIndex = 41;
             // 
             // lblEffDate
             // 
@@ -2201,7 +2195,7 @@ namespace Telverel.Activate
             this.tblSuspenseDescription.ColumnCount = 2;
             this.tblSuspenseDescription.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 95.3125F));
             this.tblSuspenseDescription.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 4.6875F));
-            this.tblSuspenseDescription.Controls.Add(this.lblSuspenceDesc, 0, 0);
+            this.tblSuspenseDescription.Controls.Add(this.lblSuspenseDesc, 0, 0);
             this.tblSuspenseDescription.Controls.Add(this.txtSuspenseDescription, 0, 1);
             this.tblSuspenseDescription.Location = new System.Drawing.Point(695, 0);
             this.tblSuspenseDescription.Margin = new System.Windows.Forms.Padding(15, 0, 1, 0);
@@ -2213,18 +2207,18 @@ namespace Telverel.Activate
             this.tblSuspenseDescription.Size = new System.Drawing.Size(321, 80);
             this.tblSuspenseDescription.TabIndex = 1;
             // 
-            // lblSuspenceDesc
+            // lblSuspenseDesc
             // 
-            this.lblSuspenceDesc.AutoSize = true;
-            this.lblSuspenceDesc.Font = new System.Drawing.Font("Arial", 7.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lblSuspenceDesc.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
-            this.lblSuspenceDesc.Location = new System.Drawing.Point(4, 1);
-            this.lblSuspenceDesc.Name = "lblSuspenceDesc";
-            this.lblSuspenceDesc.Size = new System.Drawing.Size(64, 13);
-            this.lblSuspenceDesc.TabIndex = 30;
-            this.lblSuspenceDesc.Tag = "";
-            this.lblSuspenceDesc.Text = "Description:";
-            this.lblSuspenceDesc.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
+            this.lblSuspenseDesc.AutoSize = true;
+            this.lblSuspenseDesc.Font = new System.Drawing.Font("Arial", 7.8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblSuspenseDesc.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.lblSuspenseDesc.Location = new System.Drawing.Point(4, 1);
+            this.lblSuspenseDesc.Name = "lblSuspenseDesc";
+            this.lblSuspenseDesc.Size = new System.Drawing.Size(64, 13);
+            this.lblSuspenseDesc.TabIndex = 30;
+            this.lblSuspenseDesc.Tag = "";
+            this.lblSuspenseDesc.Text = "Description:";
+            this.lblSuspenseDesc.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
             // 
             // txtSuspenseDescription
             // 
@@ -2247,7 +2241,7 @@ namespace Telverel.Activate
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 14F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.Window;
-            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.mainPanel);
             this.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.Name = "TelverelFormRegion";
@@ -2256,7 +2250,7 @@ namespace Telverel.Activate
             this.FormRegionClosed += new System.EventHandler(this.ActivityRegion_FormRegionClosed);
             this.ClientSizeChanged += new System.EventHandler(this.TelverelFormRegion_ClientSizeChanged);
             ((System.ComponentModel.ISupportInitialize)(this.picLogo)).EndInit();
-            this.panel1.ResumeLayout(false);
+            this.mainPanel.ResumeLayout(false);
             this.errorPanel.ResumeLayout(false);
             this.errorPanel.PerformLayout();
             this.createdPanel.ResumeLayout(false);
@@ -2269,8 +2263,8 @@ namespace Telverel.Activate
             this.tblCreateActivity.ResumeLayout(false);
             this.tblActivitySettings.ResumeLayout(false);
             this.tblActivitySettings.PerformLayout();
-            this.tableLayoutPanel1.ResumeLayout(false);
-            this.tableLayoutPanel1.PerformLayout();
+            this.tblEffDateAndAttachments.ResumeLayout(false);
+            this.tblEffDateAndAttachments.PerformLayout();
             this.tblActivityDescription.ResumeLayout(false);
             this.tblActivityDescription.PerformLayout();
             this.grpCreateSuspense.ResumeLayout(false);

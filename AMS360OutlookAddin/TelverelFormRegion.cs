@@ -42,7 +42,7 @@ namespace Telverel.Activate
         private string m_textForSearch = string.Empty;
         private bool m_isSearchModeTurnedOn;
         private bool m_raiseUpdateData;
-        private bool m_isWatermarkDispalayed;
+        private bool m_isWatermarkDisplayed;
         //Tooltip of the combo boxes and the Save button
         private ToolTip m_ToolTip;
 
@@ -100,12 +100,12 @@ namespace Telverel.Activate
         #region Controls
         private System.ComponentModel.IContainer components;
         private PictureBox picLogo;
-        private Panel panel1;
+        private Panel mainPanel;
         private Panel errorPanel;
         private Label lblError;
         private Button btnReconnect;
         private Panel createdPanel;
-        private LinkLabel linkLabel1;
+        private LinkLabel lnkViewActivities;
         private Label lblCreated;
         private TableLayoutPanel tblGeneral;
         private TableLayoutPanel tblLogoAndSave;
@@ -127,7 +127,7 @@ namespace Telverel.Activate
         private CustomCombobox cbCustName;
         private ComboBox cbEffDate;
         private Label lblName;
-        private TableLayoutPanel tableLayoutPanel1;
+        private TableLayoutPanel tblEffDateAndAttachments;
         private Label lblEffDate;
         private LinkLabel lnkActivityAttch;
         private TableLayoutPanel tblActivityDescription;
@@ -145,7 +145,7 @@ namespace Telverel.Activate
         private Label lblDueDate;
         private Label lblPriority;
         private TableLayoutPanel tblSuspenseDescription;
-        private Label lblSuspenceDesc;
+        private Label lblSuspenseDesc;
         private TextBox txtSuspenseDescription;
         private ToolTip tooltipCustomerInfo;
         #endregion
